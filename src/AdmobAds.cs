@@ -41,7 +41,7 @@ public class AdmobAds : MonoBehaviour {
         // Registering for callbacks
         bannerView.OnAdLoaded += HandleAdLoaded;
         bannerView.OnAdFailedToLoad += HandleAdFailedToLoad;
-        bannerView.OnAdLoaded += HandleAdOpened;
+        bannerView.OnAdOpening += HandleAdOpened;
         bannerView.OnAdClosed += HandleAdClosed;
         bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
 

@@ -19,10 +19,9 @@ public class TutorialLevelSelection : MonoBehaviour {
     #region SHOW_TUTORIAL
 
     public void ShowInappPanel() {
-        // The "ShowInappPanel" key gates the showStory panel.
         if(PlayerPrefs.GetInt("ShowInappPanel") == 0) {
             PlayerPrefs.SetInt("ShowInappPanel", 2);
-            showStory.SetActive(true);
+            showInapp.SetActive(true);
         }
     }
     public void ShowLevelsPanel()
@@ -39,9 +38,7 @@ public class TutorialLevelSelection : MonoBehaviour {
         if (PlayerPrefs.GetInt("ShowStoryPanel") == 0)
         {
             PlayerPrefs.SetInt("ShowStoryPanel", 2);
-            // The "ShowStoryPanel" key gates the showLevels panel, the same panel ShowLevelsPanel
-            // opens.
-            showLevels.SetActive(true);
+            showStory.SetActive(true);
         }
     }
 
