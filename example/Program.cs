@@ -72,7 +72,7 @@ public static class Program
         PlayerLoop.Frame();
     }
 
-    public static Component Find(Type type)
+    static Component Find(Type type)
     {
         return PlayerLoop.objects.Where(o => o.activeSelf).Select(o => o.GetComponent(type)).FirstOrDefault(c => c != null);
     }

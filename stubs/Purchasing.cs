@@ -7,7 +7,7 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum InitializationFailureReason { PurchasingUnavailable }
 
