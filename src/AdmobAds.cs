@@ -107,6 +107,9 @@ public class AdmobAds : MonoBehaviour {
 		if (interstitial.IsLoaded()) {
 			interstitial.Show();
 		}
+		else {
+			interstitial.Destroy();
+		}
         RequestInterstitial();
 	}	
 
@@ -180,6 +183,7 @@ public class AdmobAds : MonoBehaviour {
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         MonoBehaviour.print("HandleInterstitialClosed event received");
+        ((InterstitialAd)sender).Destroy();
     }
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)

@@ -139,8 +139,11 @@ public class GunSelection : MonoBehaviour {
         HideAllGuns();
         if (Advertisement.IsReady())
         {
-            Advertisement.Show();
-            PlayerPrefs.SetInt("Gold", (PlayerPrefs.GetInt("Gold") + 20));
+            Advertisement.Show(new ShowOptions { resultCallback = result =>
+            {
+                if (result == ShowResult.Finished)
+                    PlayerPrefs.SetInt("Gold", (PlayerPrefs.GetInt("Gold") + 20));
+            }});
             yesAdsDia.SetActive(true);
         }
         else 

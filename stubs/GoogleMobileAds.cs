@@ -99,6 +99,11 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
+        public void Destroy()
+        {
+            loaded = false;
+        }
+
         public void Show()
         {
             Console.WriteLine("AdMob interstitial " + adUnitId + " shows");
