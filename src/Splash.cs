@@ -8,10 +8,10 @@ public class Splash : MonoBehaviour {
         Time.timeScale = 1;
         // Loads the next build index after three seconds. Invoke uses scaled time, which is why
         // timeScale is reset first.
-        Invoke("Method", 3);
+        Invoke("LoadNextScene", 3);
 	}
 
-    void Method() {
+    void LoadNextScene() {
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
     }
 }
