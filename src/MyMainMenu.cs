@@ -15,8 +15,7 @@ public class MyMainMenu : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        // -1 equals SleepTimeout.NeverSleep, which keeps the screen on while the game runs.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         GameObject.FindGameObjectWithTag("Admob").GetComponent<AdmobAds>().HideBanner();
     }
 	
