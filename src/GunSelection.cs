@@ -11,11 +11,11 @@ public class GunSelection : MonoBehaviour {
 	public Transform[] guns;
     public GameObject[] gunsSpecs;
     public GameObject[] selectedImages;
-    int i;
+    int currentGun;
     public int[] prices;
 
 	public GameObject unlockbtn,lockBtn;
-	private int currCarPrice;
+	private int currGunPrice;
 
 	public Text price,price2,gold,cash,playerLvl;
 
@@ -91,22 +91,22 @@ public class GunSelection : MonoBehaviour {
         cash.text = PlayerPrefs.GetInt("Cash").ToString();
 
 
-        if (i < 0) {
-			i = guns.Length - 1;
+        if (currentGun < 0) {
+			currentGun = guns.Length - 1;
 		}
-		if (i == guns.Length) {
-			i = 0;
+		if (currentGun == guns.Length) {
+			currentGun = 0;
 		}
-		if(currCarPrice == 0 || PlayerPrefs.GetInt("Unlocked"+i)== i)  {
+		if(currGunPrice == 0 || PlayerPrefs.GetInt("Unlocked"+currentGun)== currentGun)  {
 			price.text = " ".ToString();
 			price2.text = " ".ToString();
 		}
 		else{
 			price2.text = "Unlock At".ToString();
-			price.text = currCarPrice.ToString()+" GOLD";
+			price.text = currGunPrice.ToString()+" GOLD";
 		}
-		currCarPrice = prices[i];
-		if(currCarPrice == 0 || PlayerPrefs.GetInt("Unlocked"+i)== i ){
+		currGunPrice = prices[currentGun];
+		if(currGunPrice == 0 || PlayerPrefs.GetInt("Unlocked"+currentGun)== currentGun ){
 			unlockbtn.SetActive(false);
 			lockBtn.SetActive(false);
 			selectbtn.SetActive(true);
@@ -152,10 +152,10 @@ public class GunSelection : MonoBehaviour {
 
 	public void Unlock()
     {
-        if (PlayerPrefs.GetInt("Gold") >= currCarPrice)
+        if (PlayerPrefs.GetInt("Gold") >= currGunPrice)
         {
-            PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") - currCarPrice);
-            PlayerPrefs.SetInt("Unlocked" + i, i);
+            PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") - currGunPrice);
+            PlayerPrefs.SetInt("Unlocked" + currentGun, currentGun);
             PlayerPrefs.SetInt("unlockedLevels", 0);
         }
         else
@@ -166,7 +166,7 @@ public class GunSelection : MonoBehaviour {
     }
 
     public void Ok(){
-        ActiveCras(i);
+        ActiveCras(currentGun);
         storeDialog.SetActive(false);
         inAppDialog.SetActive(false);
         noAdsDia.SetActive(false);
@@ -180,7 +180,7 @@ public class GunSelection : MonoBehaviour {
     public void Select()
     {
         HideAllGuns();
-        PlayerPrefs.SetInt("SelectedCar",i);
+        PlayerPrefs.SetInt("SelectedCar",currentGun);
     }
 
     public void PreviousLevel() {
@@ -203,7 +203,7 @@ public class GunSelection : MonoBehaviour {
     /// ////////////
     public void ActiveCras(int j)
     {
-        i = j; //ASSIGN IT AS A CURRENT IND IN THE ARRAY
+        currentGun = j; //ASSIGN IT AS A CURRENT IND IN THE ARRAY
         for (int a = 0; a < guns.Length; a++)
         {
             if (a == j)
