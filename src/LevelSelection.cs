@@ -38,7 +38,7 @@ public class LevelSelection : MonoBehaviour
 
     public GameObject selectLevelBtn;
     float whatStoryToLoad;
-    int iii;
+    int currentGun;
     AsyncOperation ao;
     /// <summary>
     /// Static so the rotation survives scene reloads. It cycles 0, 1, 2 and back to 0, one step per
@@ -437,10 +437,10 @@ public class LevelSelection : MonoBehaviour
     /// </summary>
     void GunsHandler()
     {
-        iii = PlayerPrefs.GetInt("SelectedCar");
+        currentGun = PlayerPrefs.GetInt("SelectedCar");
         for (int i = 0; i < guns.Length; i++)
         {
-            if (i == iii)
+            if (i == currentGun)
             {
                 guns[i].SetActive(true);
             }
@@ -575,9 +575,9 @@ public class LevelSelection : MonoBehaviour
         recomendedGunText.text = string.Empty;
         levelRewardText.text = string.Empty;
         selectLevelBtn.SetActive(false);
-        foreach (GameObject door in storyLevels)
+        foreach (GameObject storyLevel in storyLevels)
         {
-            door.SetActive(false);
+            storyLevel.SetActive(false);
         }
 
     }
@@ -607,7 +607,7 @@ public class LevelSelection : MonoBehaviour
     /// </summary>
     public void Ok()
     {
-        ActiveCras(iii);
+        ActiveCras(currentGun);
         storeDialog.SetActive(false);
         noAdsDia.SetActive(false);
         purchasesFailedDia.SetActive(false);
@@ -623,7 +623,7 @@ public class LevelSelection : MonoBehaviour
     public void ActiveCras(int j)
     {
         // Recording j lets Ok re-show this gun later.
-        iii = j;
+        currentGun = j;
         for (int i = 0; i < guns.Length; i++)
         {
             if (i == j)
