@@ -98,11 +98,11 @@ public class GunSelection : MonoBehaviour {
 			currentGun = 0;
 		}
 		if(currGunPrice == 0 || PlayerPrefs.GetInt("Unlocked"+currentGun)== currentGun)  {
-			price.text = " ".ToString();
-			price2.text = " ".ToString();
+			price.text = " ";
+			price2.text = " ";
 		}
 		else{
-			price2.text = "Unlock At".ToString();
+			price2.text = "Unlock At";
 			price.text = currGunPrice.ToString()+" GOLD";
 		}
 		currGunPrice = prices[currentGun];
@@ -192,7 +192,7 @@ public class GunSelection : MonoBehaviour {
 
     public void LoadTheLevel(int a)
     {
-        loadingScreenBG.gameObject.SetActive(true);
+        loadingScreenBG.SetActive(true);
         fillImage.gameObject.SetActive(true);
         StartCoroutine(LoadLevelWithRealProgressBar(a));
     }

@@ -75,8 +75,8 @@ public class LevelSelection : MonoBehaviour
         // whatever sprite and state the scene gave them.
         for (int i = 0; i <= unlockLevels; i++)
         {
-            Buttons[i].gameObject.transform.GetChild(0).GetComponent<Image>().sprite = Empty;
-            Buttons[i].gameObject.GetComponent<Button>().interactable = true;
+            Buttons[i].transform.GetChild(0).GetComponent<Image>().sprite = Empty;
+            Buttons[i].GetComponent<Button>().interactable = true;
         }
     }
 
@@ -482,7 +482,7 @@ public class LevelSelection : MonoBehaviour
     {
         // Guns are hidden so they do not draw over the loading screen.
         HideAllGuns();
-        loadingScreenBG.gameObject.SetActive(true);
+        loadingScreenBG.SetActive(true);
         fillImage.gameObject.SetActive(true);
         StartCoroutine(LoadLevelWithRealProgressBar(a));
     }
@@ -628,11 +628,11 @@ public class LevelSelection : MonoBehaviour
         {
             if (i == j)
             {
-                guns[i].gameObject.SetActive(true);
+                guns[i].SetActive(true);
             }
             else
             {
-                guns[i].gameObject.SetActive(false);
+                guns[i].SetActive(false);
             }
         }
     }
@@ -641,7 +641,7 @@ public class LevelSelection : MonoBehaviour
     {
         for (int i = 0; i < guns.Length; i++)
         {
-            guns[i].gameObject.SetActive(false);
+            guns[i].SetActive(false);
         }
     }
 

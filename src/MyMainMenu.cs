@@ -41,7 +41,7 @@ public class MyMainMenu : MonoBehaviour {
 
     public void LoadTheLevel(int a)
     {
-        loadingScreenBG.gameObject.SetActive(true);
+        loadingScreenBG.SetActive(true);
         fillImage.gameObject.SetActive(true);
         StartCoroutine(LoadLevelWithRealProgressBar(a));
     }
